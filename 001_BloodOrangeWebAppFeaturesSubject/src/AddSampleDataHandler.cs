@@ -7,6 +7,10 @@ using System.Threading.Tasks;
 
 namespace BloodOrange.Web.App.Features.Subjects
 {
+  public record AddSampleDataAction : IAction
+  {
+  }
+
   /// <summary>
   /// Fills the store with fixed sample classes. Each run adds new pupils; nothing already in the
   /// state is cleared.

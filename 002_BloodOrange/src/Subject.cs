@@ -4,13 +4,24 @@ using System.Linq;
 
 namespace BloodOrange
 {
+    public record PersonName(string Name, string FirstName, string Surname, string ShortName);
+
     public class Subject
     {
+        public Subject(PersonName name, int points, IEnumerable<Tag> tags)
+        {
+            Name = name.Name;
+            ShortName = name.ShortName;
+            Points = points;
+            Tags = tags;
+        }
+
         /// <summary>
         /// Each new Subject gets a fresh GUID string as its id.
         /// </summary>
         public Identifier Id { get; set; } = Guid.NewGuid();
         public string Name { get; set; }
+        public string ShortName { get; set; }
 
         public int Points { get; set; }
 
@@ -35,6 +46,11 @@ namespace BloodOrange
         /// and " b".
         /// </summary>
         public static IEnumerable<Tag> From(string tagNames) => tagNames.Split(",", StringSplitOptions.RemoveEmptyEntries).Select(x => new Tag { Name = x }).ToArray();
+
+        /// <summary>
+        /// A name already in tags gives back the stored Tag; the others are made as above.
+        /// </summary>
+        public static IEnumerable<Tag> From(string tagNames, IDictionary<string, Tag> tags) => From(tagNames).Select(x => tags.TryGetValue(x.Name, out var tag) ? tag : x).ToArray();
 
         public static Tag Empty { get; } = new Tag();
 
