@@ -1,4 +1,3 @@
-using System;
 using System.Text.Json;
 
 namespace BloodOrange
@@ -27,9 +26,7 @@ namespace BloodOrange
         /// </summary>
         public ColorMap(int min, int max)
         {
-            int from = 0;
-            int to = colors.Length - 1;
-            mapper = new RangeMapper(from, to, min, max);
+            mapper = new RangeMapper(0, colors.Length - 1, min, max);
         }
 
         public ColorInfo GetColorAt(int position)
@@ -37,8 +34,7 @@ namespace BloodOrange
             // FromSource already clamps and truncates, so the index stays within 0..99. With min 0
             // and max 100, 50 gives 49.5 and then 49, still on the red side; 100 and 150 both give
             // 99.
-            var index = Convert.ToInt32(mapper.FromSource(position));
-            return colors[index];
+            return colors[mapper.FromSource(position)];
         }
     }
 }

@@ -23,12 +23,7 @@ namespace BloodOrange
 
         public int FromSource(double x)
         {
-            var A = TargetMinimum;
-            var B = TargetMaximum;
-            var a = SourceMinimum;
-            var b = SourceMaximum;
-            var range = (B - A) * (x - a);
-            var mapped = (range / (b - a)) + A;
+            var mapped = (TargetMaximum - TargetMinimum) * (x - SourceMinimum) / (SourceMaximum - SourceMinimum) + TargetMinimum;
             // The clamp expects TargetMinimum ≤ TargetMaximum. Mapping 0..100 onto 0..99, x=75
             // gives 74.25, then 74.
             return (int)Math.Truncate(Math.Min(TargetMaximum, Math.Max(TargetMinimum, mapped)));
