@@ -1,4 +1,3 @@
-using BloodOrange;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 

@@ -60,8 +60,7 @@ namespace BloodOrange.Web.App.Features.Subjects
       // keeps them apart.
       foreach (var _ in Enumerable.Range(0, pupilCount))
       {
-        var name = GetRandomName();
-        Add(name, grade, group, vintage, tutor);
+        Add(GetRandomName(), grade, group, vintage, tutor);
       }
     }
 
@@ -92,11 +91,9 @@ namespace BloodOrange.Web.App.Features.Subjects
 
     PersonName GetRandomName()
     {
-      var index = random.Next(0, firstNames.Length);
-      var firstName = firstNames[index];
+      var firstName = firstNames[random.Next(0, firstNames.Length)];
 
-      var surnameIndex = random.Next(0, surnames.Length);
-      var surname = surnames[surnameIndex];
+      var surname = surnames[random.Next(0, surnames.Length)];
 
       // The short name is the first name plus the surname's first character, e.g. "Albert A.".
       return new PersonName($"{firstName} {surname}", firstName, surname, $"{firstName} {surname.First()}.");

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using BlazorState;
 using MediatR;
 using System.Linq;
-using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -51,12 +49,12 @@ namespace BloodOrange.Web.App.Features.Subjects
       {
         var subject = await HandleCore(action, cancellationToken);
         subjectsState.Add(subject);
-        return MediatR.Unit.Value;
+        return Unit.Value;
       }
 
       internal static string GetFirstName(string[] nameParts) =>
         nameParts.Length > 1
-        ? string.Join(" ", nameParts.Take(nameParts.Length - 1).ToArray())
+        ? string.Join(" ", nameParts.Take(nameParts.Length - 1))
         : nameParts.FirstOrDefault() ?? "";
 
       internal static string GetSurname(string[] nameParts) =>
